@@ -43,14 +43,15 @@ namespace Pellaren.Meta.Tests {
 
 		[Fact]
 		public void ReadsObjectRecordsInPlace() {
-			MemoryStream stream = Data("", 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 21, 22, 0, 0, 0, 0, 0, 0, 0, 0);
+			MemoryStream stream = Data("", 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 21, 22, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 			DatabaseIO io = new DatabaseIO(stream);
 			ObjectData first = new ObjectData(io);
 			Assert.Equal(1ul, first.ID.Identifier);
 			Assert.Equal(2ul, first.ID.Discriminator);
 			Assert.Equal(3ul, PositionOf(first.Components.Content));
 			Assert.Equal(10ul, PositionOf(first.Values.Revision));
-			Assert.Equal(80, stream.Position);
+			Assert.Equal(11ul, PositionOf(first.Name));
+			Assert.Equal(88, stream.Position);
 			ObjectData second = new ObjectData(io);
 			Assert.Equal(21ul, second.ID.Identifier);
 			Assert.Equal(22ul, second.ID.Discriminator);
